@@ -148,9 +148,19 @@ namespace TrackIt.Core.SystemHealth
         /// </summary>
         public override void MonitorSystemHealth()
         {
+            if (_observer != null)
+            {
+                _observer.PreMonitorSystemHealth();
+            }
+
             // Every secured call passes the credentials stored by OnInit, so OnInit must run
             // first.
             SecureDelegator.MonitorSystemHealth(_credentials);
+
+            if (_observer != null)
+            {
+                _observer.PostMonitorSystemHealth();
+            }
         }
 
         /// <summary>
@@ -160,7 +170,18 @@ namespace TrackIt.Core.SystemHealth
         /// <returns>A string representing the underlying concrete class support article url.</returns>
         public override string GetHealthItemSupportArticleUrl(string healthItemName)
         {
+            if (_observer != null)
+            {
+                _observer.PreGetHealthItemSupportArticleUrl(healthItemName);
+            }
+
             string result = SecureDelegator.GetHealthItemSupportArticleUrl(_credentials, healthItemName);
+
+            if (_observer != null)
+            {
+                _observer.PostGetHealthItemSupportArticleUrl(healthItemName);
+            }
+
             return result;
         }
 
@@ -171,7 +192,17 @@ namespace TrackIt.Core.SystemHealth
         /// <param name="healthItemId">The health item id.</param>
         public override void EnableHealthItem(DBSession dbSession, int healthItemId)
         {
+            if (_observer != null)
+            {
+                _observer.PreEnableHealthItem(dbSession, healthItemId);
+            }
+
             SecureDelegator.EnableHealthItem(_credentials, dbSession, healthItemId);
+
+            if (_observer != null)
+            {
+                _observer.PostEnableHealthItem(dbSession, healthItemId);
+            }
         }
 
         /// <summary>
@@ -181,7 +212,17 @@ namespace TrackIt.Core.SystemHealth
         /// <param name="healthItemId">The health item id.</param>
         public override void DisableHealthItem(DBSession dbSession, int healthItemId)
         {
+            if (_observer != null)
+            {
+                _observer.PreDisableHealthItem(dbSession, healthItemId);
+            }
+
             SecureDelegator.DisableHealthItem(_credentials, dbSession, healthItemId);
+
+            if (_observer != null)
+            {
+                _observer.PostDisableHealthItem(dbSession, healthItemId);
+            }
         }
         #endregion
         #endregion

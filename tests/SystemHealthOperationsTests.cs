@@ -1,0 +1,152 @@
+using System;
+using System.Diagnostics;
+using Mono.Data.Sqlite;
+using TrackIt.Core.BOM.SystemHealth;
+using TrackIt.Core.Credential;
+using TrackIt.Core.DAO.SystemHealth;
+using TrackIt.Core.DataAccess;
+using TrackIt.Framework.Component;
+using Xunit;
+
+namespace TrackIt.Core.SystemHealth.Tests
+{
+    /// <summary>
+    /// The four operations, run through <see cref="SystemHealthFactory"/> on the tests' configuration.
+    /// </summary>
+    [Collection("SystemHealth")]
+    public class SystemHealthOperationsTests
+    {
+        private static readonly SecurityCredentials Credentials = new SecurityCredentials();
+
+        [Fact]
+        public void MonitoringStoresEachStatusWritesTheSystemLogAndRunsTheHandlerOnAChange()
+        {
+            Monitor();
+            Enable("DiskSpaceMet");
+            Enable("DiskSpaceUnmet");
+            RecordingStatusChangedHandler.Changes.Clear();
+            long systemLogRows = CountSystemLogRows();
+
+            Monitor();
+
+            Assert.Equal(HealthStatusType.Healthy, Stored("DiskSpaceMet").StatusType);
+            Assert.Equal(HealthStatusType.Unhealthy, Stored("DiskSpaceUnmet").StatusType);
+            Assert.Contains("MB are free", Stored("DiskSpaceUnmet").StatusDetails);
+            Assert.True(CountSystemLogRows() >= systemLogRows + 3);
+            Assert.Equal(new[] { "DiskSpaceMet:Unknown->Healthy", "DiskSpaceUnmet:Unknown->Unhealthy" }, RecordingStatusChangedHandler.Changes);
+
+            RecordingStatusChangedHandler.Changes.Clear();
+            Monitor();
+            Assert.Empty(RecordingStatusChangedHandler.Changes);
+        }
+
+        [Fact]
+        public void MonitoringLeavesADisabledItemAndEvaluatesItOnceEnabled()
+        {
+            Monitor();
+            Disable("DiskSpaceToggled");
+            Monitor();
+            Assert.Equal(HealthStatusType.Disabled, Stored("DiskSpaceToggled").StatusType);
+
+            Enable("DiskSpaceToggled");
+            Assert.Equal(HealthStatusType.Unknown, Stored("DiskSpaceToggled").StatusType);
+
+            Monitor();
+            Assert.Equal(HealthStatusType.Healthy, Stored("DiskSpaceToggled").StatusType);
+        }
+
+        [Fact]
+        public void SupportArticleUrlIsTheConfiguredOneAndAnUnknownNameThrows()
+        {
+            using (SystemHealth systemHealth = SystemHealthFactory.GetInstance(Credentials))
+            {
+                Assert.Equal("https://support.example.com/articles/free-disk-space", systemHealth.GetHealthItemSupportArticleUrl("DiskSpaceMet"));
+                SystemHealthException exception = Assert.Throws<SystemHealthException>(() => systemHealth.GetHealthItemSupportArticleUrl("NotConfigured"));
+                Assert.Equal("Cannot retrieve the support article URL for the Monitored Item: NotConfigured", exception.Message);
+            }
+        }
+
+        [Fact]
+        public void EnablingAnUnknownIdThrowsAndNullCredentialsAreRefused()
+        {
+            using (DBSession dbSession = DBSession.OpenNew(Credentials).Connect())
+            using (SystemHealth systemHealth = SystemHealthFactory.GetInstance(Credentials))
+            {
+                Assert.Throws<SystemHealthException>(() => systemHealth.EnableHealthItem(dbSession, 999999));
+            }
+
+            using (SystemHealth systemHealth = SystemHealthFactory.GetInstance(null))
+            {
+                Assert.Throws<ArgumentNullException>(() => systemHealth.MonitorSystemHealth());
+            }
+        }
+
+        [Fact]
+        public void TheConfiguredObserverSeesEachCallBeforeAndAfter()
+        {
+            RecordingObserver.Calls.Clear();
+
+            using (SystemHealth systemHealth = SystemHealthFactory.GetInstance(Credentials))
+            {
+                systemHealth.GetHealthItemSupportArticleUrl("DiskSpaceMet");
+            }
+
+            Assert.Equal(new[] { "PreGetHealthItemSupportArticleUrl:DiskSpaceMet", "PostGetHealthItemSupportArticleUrl:DiskSpaceMet" }, RecordingObserver.Calls);
+        }
+
+        [Fact]
+        public void TheFactoryTellsOfTheRunningProcess()
+        {
+            Assert.True(SystemHealthFactory.IsRunning);
+
+            InstanceInformation information = SystemHealthFactory.GetInstanceInformation();
+            Assert.Equal("TrackIt.Core.SystemHealth", information.ComponentName);
+            Assert.Equal(Process.GetCurrentProcess().Id, information.ProcessId);
+        }
+
+        private static void Monitor()
+        {
+            using (SystemHealth systemHealth = SystemHealthFactory.GetInstance(Credentials))
+            {
+                systemHealth.MonitorSystemHealth();
+            }
+        }
+
+        private static void Enable(string name)
+        {
+            using (DBSession dbSession = DBSession.OpenNew(Credentials).Connect())
+            using (SystemHealth systemHealth = SystemHealthFactory.GetInstance(Credentials))
+            {
+                systemHealth.EnableHealthItem(dbSession, HealthItemDAO.Instance().GetByName(dbSession, name).Id);
+                dbSession.SaveChanges();
+            }
+        }
+
+        private static void Disable(string name)
+        {
+            using (DBSession dbSession = DBSession.OpenNew(Credentials).Connect())
+            using (SystemHealth systemHealth = SystemHealthFactory.GetInstance(Credentials))
+            {
+                systemHealth.DisableHealthItem(dbSession, HealthItemDAO.Instance().GetByName(dbSession, name).Id);
+                dbSession.SaveChanges();
+            }
+        }
+
+        private static HealthItem Stored(string name)
+        {
+            using (DBSession dbSession = DBSession.OpenNew(Credentials).Connect())
+            {
+                return HealthItemDAO.Instance().GetByName(dbSession, name);
+            }
+        }
+
+        private static long CountSystemLogRows()
+        {
+            using (DBSession dbSession = DBSession.OpenNew(Credentials).Connect())
+            using (SqliteCommand command = dbSession.CreateCommand("SELECT count(*) FROM SystemLog", false))
+            {
+                return Convert.ToInt64(command.ExecuteScalar());
+            }
+        }
+    }
+}
