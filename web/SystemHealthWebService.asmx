@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="TrackIt.Core.SystemHealth.SystemHealthWebService, TrackIt.Core.SystemHealth" %>
