@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using TrackIt.Core.BOM.Administration;
+using TrackIt.Core.Configuration;
 using Xunit;
 
 namespace TrackIt.Core.SystemHealth.Tests
@@ -17,7 +19,7 @@ namespace TrackIt.Core.SystemHealth.Tests
         {
             List<HealthItemDescriptor> descriptors = SystemHealth.ConfigurationManager.HealthItemManagerConfiguration.HealthItemDescriptors;
 
-            Assert.Equal(new[] { "DiskSpaceMet", "DiskSpaceUnmet", "DiskSpaceToggled" }, descriptors.Select(d => d.Name));
+            Assert.Equal(new[] { "DiskSpaceMet", "DiskSpaceUnmet", "DiskSpaceToggled", "Failing" }, descriptors.Select(d => d.Name));
             HealthItemDescriptor met = descriptors[0];
             Assert.Equal("TrackIt.Core.SystemHealth.DiskSpaceHealthItemManager, TrackIt.Core.SystemHealth", met.ManagerTypeName);
             Assert.Equal("TrackIt.Core.SystemHealth.Tests.RecordingStatusChangedHandler, TrackIt.Core.SystemHealth.Tests", met.StatusChangedHandlerTypeName);
@@ -53,7 +55,21 @@ namespace TrackIt.Core.SystemHealth.Tests
             SystemHealthWorkOrderGenerationConfiguration readBack = SystemHealth.ConfigurationManager.WorkOrderGenerationConfiguration;
             Assert.False(readBack.IsWorkOrderGenerationEnabled);
             Assert.Equal("Dana", readBack.TechnicianInfo.Name);
-            Assert.Equal(3, SystemHealth.ConfigurationManager.HealthItemManagerConfiguration.HealthItemDescriptors.Count);
+            Assert.Equal(4, SystemHealth.ConfigurationManager.HealthItemManagerConfiguration.HealthItemDescriptors.Count);
+        }
+
+        [Fact]
+        public void NoOtherThreadSavesAConfigurationWhileTheConfigurationComponentIsHeld()
+        {
+            Thread saver = new Thread(() => RampComponentConfiguration.SaveComponentRemoteConfiguration("TrackIt.Core.SystemHealth", new ConfigurationSection("TrackIt.Core.SystemHealth")));
+
+            using (ConfigurationFactory.GetInstance())
+            {
+                saver.Start();
+                Assert.False(saver.Join(300));
+            }
+
+            Assert.True(saver.Join(10000));
         }
     }
 }

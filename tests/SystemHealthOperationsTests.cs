@@ -24,16 +24,21 @@ namespace TrackIt.Core.SystemHealth.Tests
             Monitor();
             Enable("DiskSpaceMet");
             Enable("DiskSpaceUnmet");
+            Enable("Failing");
             RecordingStatusChangedHandler.Changes.Clear();
-            long systemLogRows = CountSystemLogRows();
+            long systemLogRows = CountSystemLogRows(string.Empty);
+            long systemLogErrorRows = CountSystemLogRows("WHERE EventType = 'Error'");
 
             Monitor();
 
             Assert.Equal(HealthStatusType.Healthy, Stored("DiskSpaceMet").StatusType);
             Assert.Equal(HealthStatusType.Unhealthy, Stored("DiskSpaceUnmet").StatusType);
             Assert.Contains("MB are free", Stored("DiskSpaceUnmet").StatusDetails);
-            Assert.True(CountSystemLogRows() >= systemLogRows + 3);
-            Assert.Equal(new[] { "DiskSpaceMet:Unknown->Healthy", "DiskSpaceUnmet:Unknown->Unhealthy" }, RecordingStatusChangedHandler.Changes);
+            Assert.Equal(HealthStatusType.Error, Stored("Failing").StatusType);
+            Assert.Equal("The status of this item could not be evaluated.", Stored("Failing").StatusDescription);
+            Assert.Equal(systemLogRows + 4, CountSystemLogRows(string.Empty));
+            Assert.Equal(systemLogErrorRows + 1, CountSystemLogRows("WHERE EventType = 'Error'"));
+            Assert.Equal(new[] { "DiskSpaceMet:Unknown->Healthy", "DiskSpaceUnmet:Unknown->Unhealthy", "Failing:Unknown->Error" }, RecordingStatusChangedHandler.Changes);
 
             RecordingStatusChangedHandler.Changes.Clear();
             Monitor();
@@ -140,10 +145,10 @@ namespace TrackIt.Core.SystemHealth.Tests
             }
         }
 
-        private static long CountSystemLogRows()
+        private static long CountSystemLogRows(string condition)
         {
             using (DBSession dbSession = DBSession.OpenNew(Credentials).Connect())
-            using (SqliteCommand command = dbSession.CreateCommand("SELECT count(*) FROM SystemLog", false))
+            using (SqliteCommand command = dbSession.CreateCommand("SELECT count(*) FROM SystemLog " + condition, false))
             {
                 return Convert.ToInt64(command.ExecuteScalar());
             }

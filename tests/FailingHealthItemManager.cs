@@ -1,0 +1,33 @@
+using System;
+using TrackIt.Core.BOM.SystemHealth;
+using TrackIt.Core.DataAccess;
+using TrackIt.Core.Localization;
+
+namespace TrackIt.Core.SystemHealth.Tests
+{
+    /// <summary>
+    /// A manager named in the tests' configuration whose evaluation always fails.
+    /// </summary>
+    public class FailingHealthItemManager : HealthItemManager
+    {
+        public FailingHealthItemManager(HealthItemDescriptor descriptor)
+            : base(descriptor)
+        {
+        }
+
+        protected override HealthStatus EvaluateStatusCore(DBSession dbSession)
+        {
+            throw new InvalidOperationException("The check failed.");
+        }
+
+        protected override LocalizedStringWithNoSubstitutions GetHealthyStatusDescription()
+        {
+            return new LocalizedStringWithNoSubstitutions("Healthy");
+        }
+
+        protected override LocalizedStringWithNoSubstitutions GetUnhealthyStatusDescription()
+        {
+            return new LocalizedStringWithNoSubstitutions("Unhealthy");
+        }
+    }
+}
