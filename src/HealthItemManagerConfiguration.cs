@@ -96,10 +96,9 @@ namespace TrackIt.Core.SystemHealth
                         // HealthItemDescriptors section is only detected here, on first access.
                         if (_systemHealthManagerConfig != null)
                         {
-                            // The field is assigned before the loop, so if an exception is thrown
-                            // part way through, the partly filled list stays cached and later
-                            // reads return it without retrying.
-                            _healthItemDescriptors = new List<HealthItemDescriptor>();
+                            // The list is cached only once every descriptor is read, so a
+                            // failure part way through leaves nothing cached.
+                            healthItemDescriptors = new List<HealthItemDescriptor>();
 
                             // for each descriptor defined in the configuration file create a new HealthItemDescriptor object
                             foreach (ConfigurationSection descriptorConfigurationSection in _systemHealthManagerConfig.GetSubsections().Values)
@@ -130,16 +129,17 @@ namespace TrackIt.Core.SystemHealth
                                 }
 
                                 // add the new descriptor to the list
-                                _healthItemDescriptors.Add(descriptor);
+                                healthItemDescriptors.Add(descriptor);
                             }
+
+                            _healthItemDescriptors = healthItemDescriptors;
                         }
                         else
                         {
                             // failed to retrieve the fields from the configuration file
                             TrackIt.Utility.Common.Logging.Log.Error("Could not read {0} from configuration", HealthItemDescriptorsSectionName);
-                            // Returning null rather than an empty list means callers that
-                            // enumerate the result, such as the manager factory, fail with a null
-                            // reference when the section is missing.
+                            // Returning null rather than an empty list tells callers that the
+                            // descriptors could not be read.
                             healthItemDescriptors = null;
                             return healthItemDescriptors;
                         }
@@ -147,8 +147,7 @@ namespace TrackIt.Core.SystemHealth
                     catch (Exception ex)
                     {
                         TrackIt.Utility.Common.Logging.Log.Error(ex, "Could not read {0} from configuration", HealthItemDescriptorsSectionName);
-                        // On any failure the caller gets null, but the field may already hold a
-                        // partial list that later calls will return.
+                        // On any failure the caller gets null, and a later read tries again.
                         healthItemDescriptors = null;
                         return healthItemDescriptors;
                     }

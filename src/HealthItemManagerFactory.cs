@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using TrackIt.Utility.Common;
 using TrackIt.Utility.Common.Logging;
 using TrackIt.Core.DataAccess;
+using TrackIt.Core.Configuration;
 
 namespace TrackIt.Core.SystemHealth
 {
@@ -24,14 +26,14 @@ namespace TrackIt.Core.SystemHealth
         /// </summary>
         /// <param name="credentials">The credentials.</param>
         /// <returns>List of <see cref="HealthItemManager"/> objects.</returns>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static List<HealthItemManager> GetAll(TrackIt.Core.Credential.SecurityCredentials credentials)
         {
             // The managers are created once per process and cached; the credentials passed on
-            // later calls are ignored. There is no locking, so concurrent first calls may each
-            // build and initialize their own list.
+            // later calls are ignored. Calls run one at a time, so only one list is built.
             if (_managers == null)
             {
-                _managers = new List<HealthItemManager>();
+                List<HealthItemManager> managers = new List<HealthItemManager>();
 
                 // The session is opened before the try so the finally block can close it whether
                 // connecting or initializing fails.
@@ -44,13 +46,20 @@ namespace TrackIt.Core.SystemHealth
                     // makes the finally block close that connected session.
                     using (dbSession = dbSession.Connect())
                     {
-                        // Get types and create instances
-                        foreach (HealthItemDescriptor healthItem in SystemHealth.ConfigurationManager.HealthItemManagerConfiguration.HealthItemDescriptors)
+                        // The getter logs why it could not read the descriptors and returns null.
+                        List<HealthItemDescriptor> healthItemDescriptors = SystemHealth.ConfigurationManager.HealthItemManagerConfiguration.HealthItemDescriptors;
+
+                        if (healthItemDescriptors == null)
                         {
-                            // Type.GetType returns null for a type it cannot resolve, and the next
-                            // line then throws; the manager type must have a constructor that
-                            // takes a HealthItemDescriptor.
-                            Type healthItemManagerType = Type.GetType(healthItem.ManagerTypeName);
+                            throw new ConfigurationException(ConfigurationErrorCode.ConfigurationBoostrapError, "Health item descriptors could not be read from configuration.");
+                        }
+
+                        // Get types and create instances
+                        foreach (HealthItemDescriptor healthItem in healthItemDescriptors)
+                        {
+                            // Type.GetType throws for a type it cannot resolve; the manager type
+                            // must have a constructor that takes a HealthItemDescriptor.
+                            Type healthItemManagerType = Type.GetType(healthItem.ManagerTypeName, true);
                             HealthItemManager healthItemManager = (HealthItemManager)healthItemManagerType.Assembly.CreateInstance(healthItemManagerType.FullName, true,
                                               System.Reflection.BindingFlags.CreateInstance, null, new object[] { healthItem }, null, null);
 
@@ -58,15 +67,14 @@ namespace TrackIt.Core.SystemHealth
                             // changes are saved together below.
                             healthItemManager.Initialize(dbSession);
 
-                            // If a later manager fails, the managers already added remain in the
-                            // cached list, and because the list is no longer null the remaining
-                            // ones are never created.
-                            _managers.Add(healthItemManager);
+                            managers.Add(healthItemManager);
                         }
 
                         // Runs only after every manager has initialized, so a failure part way
-                        // through leaves nothing saved.
+                        // through leaves nothing saved and nothing cached, and the next call
+                        // tries again.
                         dbSession.SaveChanges();
+                        _managers = managers;
                     }
                 }
                 finally

@@ -280,11 +280,14 @@ namespace TrackIt.Core.SystemHealth
 
                     if (_observerClassType != null)
                     {
-                        if (Observer == null)
+                        lock (FactoryInitializationLock)
                         {
-                            // One observer is created lazily and shared by all instances; there is
-                            // no lock, so concurrent first calls may create more than one.
-                            Observer = (AbstractSystemHealthObserver)Activator.CreateInstance(_observerClassType);
+                            if (Observer == null)
+                            {
+                                // One observer is created lazily, under the factory lock, and
+                                // shared by all instances.
+                                Observer = (AbstractSystemHealthObserver)Activator.CreateInstance(_observerClassType);
+                            }
                         }
 
                         instance.Observer = Observer;

@@ -6,13 +6,26 @@ using TrackIt.Core.Localization;
 namespace TrackIt.Core.SystemHealth.Tests
 {
     /// <summary>
-    /// A manager named in the tests' configuration whose evaluation always fails.
+    /// A manager named in the tests' configuration whose evaluation always fails, and whose
+    /// initialization fails while <see cref="FailInitialize"/> is set.
     /// </summary>
     public class FailingHealthItemManager : HealthItemManager
     {
+        public static bool FailInitialize;
+
         public FailingHealthItemManager(HealthItemDescriptor descriptor)
             : base(descriptor)
         {
+        }
+
+        protected internal override void Initialize(DBSession dbSession)
+        {
+            if (FailInitialize)
+            {
+                throw new InvalidOperationException("The initialization failed.");
+            }
+
+            base.Initialize(dbSession);
         }
 
         protected override HealthStatus EvaluateStatusCore(DBSession dbSession)

@@ -1,7 +1,10 @@
 using System;
 using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
 using Mono.Data.Sqlite;
 using TrackIt.Core.BOM.SystemHealth;
+using TrackIt.Core.Configuration;
 using TrackIt.Core.Credential;
 using TrackIt.Core.DAO.SystemHealth;
 using TrackIt.Core.DataAccess;
@@ -43,6 +46,38 @@ namespace TrackIt.Core.SystemHealth.Tests
             RecordingStatusChangedHandler.Changes.Clear();
             Monitor();
             Assert.Empty(RecordingStatusChangedHandler.Changes);
+        }
+
+        [Fact]
+        public void MonitoringThatCannotBuildTheManagersFailsCachesNoneAndBuildsThemAllNextTime()
+        {
+            ConfigurationSection configuration = RampComponentConfiguration.GetComponentConfiguration("TrackIt.Core.SystemHealth");
+            ConfigurationSection withoutDescriptors = new ConfigurationSection(configuration.Name);
+            withoutDescriptors.SetSubsection(configuration.GetSubsection("Deployment"));
+            typeof(HealthItemManagerFactory).GetField("_managers", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+
+            try
+            {
+                RampComponentConfiguration.SaveComponentConfiguration(configuration.Name, withoutDescriptors);
+                Assert.Throws<ConfigurationException>(Monitor);
+            }
+            finally
+            {
+                RampComponentConfiguration.SaveComponentConfiguration(configuration.Name, configuration);
+            }
+
+            FailingHealthItemManager.FailInitialize = true;
+
+            try
+            {
+                Assert.Equal("The initialization failed.", Assert.Throws<InvalidOperationException>(Monitor).Message);
+            }
+            finally
+            {
+                FailingHealthItemManager.FailInitialize = false;
+            }
+
+            Assert.Equal(new[] { "DiskSpaceMet", "DiskSpaceUnmet", "DiskSpaceToggled", "Failing" }, HealthItemManagerFactory.GetAll(Credentials).Select(manager => manager.Name));
         }
 
         [Fact]
