@@ -11,6 +11,9 @@ namespace TrackIt.Core.SystemHealth.Tests
     /// </summary>
     public class FailingHealthItemManager : HealthItemManager
     {
+        /// <summary>
+        /// Makes each initialization fail while set.
+        /// </summary>
         public static bool FailInitialize;
 
         public FailingHealthItemManager(HealthItemDescriptor descriptor)
