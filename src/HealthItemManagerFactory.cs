@@ -55,13 +55,13 @@ namespace TrackIt.Core.SystemHealth
                         }
 
                         // Get types and create instances
-                        foreach (HealthItemDescriptor healthItem in healthItemDescriptors)
+                        foreach (HealthItemDescriptor descriptor in healthItemDescriptors)
                         {
                             // Type.GetType throws for a type it cannot resolve; the manager type
                             // must have a constructor that takes a HealthItemDescriptor.
-                            Type healthItemManagerType = Type.GetType(healthItem.ManagerTypeName, true);
+                            Type healthItemManagerType = Type.GetType(descriptor.ManagerTypeName, true);
                             HealthItemManager healthItemManager = (HealthItemManager)healthItemManagerType.Assembly.CreateInstance(healthItemManagerType.FullName, true,
-                                              System.Reflection.BindingFlags.CreateInstance, null, new object[] { healthItem }, null, null);
+                                              System.Reflection.BindingFlags.CreateInstance, null, new object[] { descriptor }, null, null);
 
                             // Every manager is initialized against the same session, and all their
                             // changes are saved together below.
