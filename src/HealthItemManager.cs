@@ -108,7 +108,7 @@ namespace TrackIt.Core.SystemHealth
         /// Opens and closes its own session, so it can be called with credentials alone; failures
         /// are logged and written to the system log instead of being thrown.
         /// </summary>
-        public void EvaluateStatus(TrackIt.Core.Credential.SecurityCredentials credentials)
+        public void EvaluateStatus(SecurityCredentials credentials)
         {
             ValueUtility.AssertNotNullObject("credentials", credentials);
             DBSession dbSession = null;

@@ -137,7 +137,7 @@ namespace TrackIt.Core.SystemHealth
                         else
                         {
                             // failed to retrieve the fields from the configuration file
-                            TrackIt.Utility.Common.Logging.Log.Error("Could not read {0} from configuration", HealthItemDescriptorsSectionName);
+                            Log.Error("Could not read {0} from configuration", HealthItemDescriptorsSectionName);
                             // Returning null rather than an empty list tells callers that the
                             // descriptors could not be read.
                             healthItemDescriptors = null;
@@ -146,7 +146,7 @@ namespace TrackIt.Core.SystemHealth
                     }
                     catch (Exception ex)
                     {
-                        TrackIt.Utility.Common.Logging.Log.Error(ex, "Could not read {0} from configuration", HealthItemDescriptorsSectionName);
+                        Log.Error(ex, "Could not read {0} from configuration", HealthItemDescriptorsSectionName);
                         // On any failure the caller gets null, and a later read tries again.
                         healthItemDescriptors = null;
                         return healthItemDescriptors;

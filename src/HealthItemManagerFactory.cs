@@ -5,6 +5,7 @@ using TrackIt.Utility.Common;
 using TrackIt.Utility.Common.Logging;
 using TrackIt.Core.DataAccess;
 using TrackIt.Core.Configuration;
+using TrackIt.Core.Credential;
 
 namespace TrackIt.Core.SystemHealth
 {
@@ -27,7 +28,7 @@ namespace TrackIt.Core.SystemHealth
         /// <param name="credentials">The credentials.</param>
         /// <returns>List of <see cref="HealthItemManager"/> objects.</returns>
         [MethodImpl(MethodImplOptions.Synchronized)]
-        public static List<HealthItemManager> GetAll(TrackIt.Core.Credential.SecurityCredentials credentials)
+        public static List<HealthItemManager> GetAll(SecurityCredentials credentials)
         {
             // The managers are created once per process and cached; the credentials passed on
             // later calls are ignored. Calls run one at a time, so only one list is built.

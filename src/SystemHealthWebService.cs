@@ -28,12 +28,12 @@ namespace TrackIt.Core.SystemHealth
         /// Wraps any object in a payload as bytes produced by BinaryFormatter, so the object's type
         /// must be serializable and the client must deserialize with the same formatter.
         /// </summary>
-        private TrackIt.Utility.Common.WebServicePayload GetPayload(object o)
+        private WebServicePayload GetPayload(object o)
         {
-            TrackIt.Utility.Common.WebServicePayload payload = new TrackIt.Utility.Common.WebServicePayload();
+            WebServicePayload payload = new WebServicePayload();
 
-            System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new BinaryFormatter();
-            System.IO.MemoryStream memoryStream = new MemoryStream();
+            BinaryFormatter formatter = new BinaryFormatter();
+            MemoryStream memoryStream = new MemoryStream();
 
             formatter.Serialize(memoryStream, o);
             payload.Payload = memoryStream.ToArray();
