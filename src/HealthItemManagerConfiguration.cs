@@ -140,16 +140,14 @@ namespace TrackIt.Core.SystemHealth
                             Log.Error("Could not read {0} from configuration", HealthItemDescriptorsSectionName);
                             // Returning null rather than an empty list tells callers that the
                             // descriptors could not be read.
-                            healthItemDescriptors = null;
-                            return healthItemDescriptors;
+                            return null;
                         }
                     }
                     catch (Exception ex)
                     {
                         Log.Error(ex, "Could not read {0} from configuration", HealthItemDescriptorsSectionName);
                         // On any failure the caller gets null, and a later read tries again.
-                        healthItemDescriptors = null;
-                        return healthItemDescriptors;
+                        return null;
                     }
                 }
 

@@ -128,8 +128,7 @@ namespace TrackIt.Core.SystemHealth
         {
             // Goes through the generic overload so the string case gets the same fallback and
             // logging.
-            string value = this.GetProperty<string>(propertyName, defaultValue);
-            return value;
+            return GetProperty<string>(propertyName, defaultValue);
         }
 
 
