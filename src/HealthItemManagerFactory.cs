@@ -52,7 +52,7 @@ namespace TrackIt.Core.SystemHealth
 
                         if (healthItemDescriptors == null)
                         {
-                            throw new ConfigurationException(ConfigurationErrorCode.ConfigurationBoostrapError, "Health item descriptors could not be read from configuration.");
+                            throw new ConfigurationException(ConfigurationErrorCode.ConfigurationBootstrapError, "Health item descriptors could not be read from configuration.");
                         }
 
                         // Get types and create instances

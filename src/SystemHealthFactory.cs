@@ -199,7 +199,7 @@ namespace TrackIt.Core.SystemHealth
 
                             if (ValueUtility.IsEmptyOrNullString(_wrapperImplementationClass))
                             {
-                                throw new ConfigurationException(ConfigurationErrorCode.ConfigurationBoostrapError, "Implementation class not specified in configuration.");
+                                throw new ConfigurationException(ConfigurationErrorCode.ConfigurationBootstrapError, "Implementation class not specified in configuration.");
                             }
 
                             // When no instance type is configured and none is requested,
@@ -234,7 +234,7 @@ namespace TrackIt.Core.SystemHealth
 
                             if (_wrapperImplementationClassType == null)
                             {
-                                throw new ConfigurationException(ConfigurationErrorCode.ConfigurationBoostrapError, "Cannot load type: " + assemblyTypeName);
+                                throw new ConfigurationException(ConfigurationErrorCode.ConfigurationBootstrapError, "Cannot load type: " + assemblyTypeName);
                             }
 
                             if (ValueUtility.IsNotEmptyOrNullString(_observerClass))
@@ -245,7 +245,7 @@ namespace TrackIt.Core.SystemHealth
 
                                 if (_observerClassType == null)
                                 {
-                                    throw new ConfigurationException(ConfigurationErrorCode.ConfigurationBoostrapError, "Cannot load type: " + _observerClass);
+                                    throw new ConfigurationException(ConfigurationErrorCode.ConfigurationBootstrapError, "Cannot load type: " + _observerClass);
                                 }
                             }
 

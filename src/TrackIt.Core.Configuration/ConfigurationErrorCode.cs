@@ -13,7 +13,7 @@ namespace TrackIt.Core.Configuration
         /// A component could not be set up from its configuration.
         /// </summary>
         [DefaultErrorMessage("The component could not be set up from its configuration: {0}")]
-        public static readonly ConfigurationErrorCode ConfigurationBoostrapError = new ConfigurationErrorCode("Core.Configuration.001");
+        public static readonly ConfigurationErrorCode ConfigurationBootstrapError = new ConfigurationErrorCode("Core.Configuration.001");
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ConfigurationErrorCode"/> class.

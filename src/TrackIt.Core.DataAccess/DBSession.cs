@@ -68,7 +68,7 @@ namespace TrackIt.Core.DataAccess
 
             if (ValueUtility.IsEmptyOrNullString(databaseFile))
             {
-                throw new ConfigurationException(ConfigurationErrorCode.ConfigurationBoostrapError, "No " + DatabaseFileParameterName + " in the configuration of " + DataAccessComponentName + ".");
+                throw new ConfigurationException(ConfigurationErrorCode.ConfigurationBootstrapError, "No " + DatabaseFileParameterName + " in the configuration of " + DataAccessComponentName + ".");
             }
 
             // WAL lets the system log write in a session of its own while this one reads.
