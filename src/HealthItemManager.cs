@@ -71,7 +71,7 @@ namespace TrackIt.Core.SystemHealth
 
 
         /// <summary>
-        /// Instantiates a new intance of the HealthItemManager class.
+        /// Instantiates a new instance of the HealthItemManager class.
         /// </summary>
         /// <param name="descriptor">The descriptor of this health item.</param>
         public HealthItemManager(HealthItemDescriptor descriptor)
